@@ -1,0 +1,8 @@
+partial class AboutForm
+{
+	/// <summary>
+	/// Required designer variable.
+	/// </summary>
+	private System.ComponentModel.IContainer components = null;
+
+}

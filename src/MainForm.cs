@@ -1192,7 +1192,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			this.Invoke (new Action<UpdateChecker> (OnUpdateChecked), new object[] { checker });
 			return;
 		}
-		if (checker.GetStatus () == TrialState.UpdateAvailable || checker.GetStatus () == TrialState.Outdated) {
+		if (checker.GetStatus () == TrialState.Newer || checker.GetStatus () == TrialState.Outdated) {
 			// Past 29 whole days since the build, an available update or an outdated status closes
 			// the form. Within that window, the newer version is only offered.
 			if ((DateTime.Now - BuildDate ()).Days > 29) {

@@ -5,6 +5,8 @@ internal static class Program
 {
 	/// <summary>The Form instance that is created when this application starts.</summary>
 	internal static Form MainForm;
+	/// <summary>The extension of the bean XML files that this application edits.</summary>
+	internal const string AppFileExtensionName = ".xml";
 	/// <summary>
 	/// The main entry point for the application.
 	/// </summary>

@@ -41,8 +41,8 @@ internal sealed class XmlFileStore
 		foreach (XElement elementXml in containerElement.Elements()) {
 			// Convert the XElement instance to an ObjectNode instance.
 			ObjectNode elementData = ObjectNode.FromElement(elementXml);
-			// Check if the node is of type Element.
-			if (elementData.GetKind() == ElementType.Element) {
+			// Check if the node is a bean.
+			if (elementData.GetKind() == ArgumentKind.Object) {
 				// Get the node's key attribute, or a generated unique name.
 				string elementId = elementData.GetAttribute(StringDecoder.DecodeString(-1075911076)) ?? FileIndex.CreateUniqueName();
 				// Add it in the elements dictionary.

@@ -186,15 +186,15 @@ using System.IO;
 		}
 		
 		/// <summary>
-		/// Gets the ids of all objects whose name equals the given name.
+		/// Gets the ids of all objects whose class name equals the given name.
 		/// </summary>
-		/// <param name="name">The name to search for</param>
+		/// <param name="name">The class name to search for</param>
 		/// <returns>The matching ids</returns>
 		internal IEnumerable<string> FindMatchingNames(string name)
 		{
-			// An object without an id is compared as an empty string, so the comparison never hits
+			// An object without a class is compared as an empty string, so the comparison never hits
 			// null.
-			return GetNames().Where(id => (GetNode(id).GetName() ?? "") == name);
+			return GetNames().Where(id => (GetNode(id).GetTypeName() ?? "") == name);
 		}
 		
 		/// <summary>

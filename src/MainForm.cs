@@ -1135,12 +1135,12 @@ public sealed class MainForm : System.Windows.Forms.Form
 			lazyInitCheckBox.Checked = isAbstractCheckBox.Checked = false;
 			classNameComboBox.Text = string.Empty;
 		} else {
-			beanIdTextBox.Text = be.GetTypeName ();
+			beanIdTextBox.Text = be.GetName ();
 			foreach (var prop in be.GetConstructorArgs ())
 				this.propsListView.Items.Add (Make_ListViewItem (prop));
 			lazyInitCheckBox.Checked = XmlExtensions.ToBool (be.GetAttribute ("lazy-init"));
 			isAbstractCheckBox.Checked = XmlExtensions.ToBool (be.GetAttribute ("abstract"));
-			classNameComboBox.Text = be.GetName ();
+			classNameComboBox.Text = be.GetTypeName ();
 		}
 		this.loading = false;
 	}
@@ -1317,7 +1317,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			modified.GetElement ().Add (element);
 		// A different id means a rename. Enabling the checkbox is what lets SaveContext update
 		// references in other beans.
-		rawNonSpringCheckBox.Enabled = modified.GetTypeName () != current.GetTypeName ();
+		rawNonSpringCheckBox.Enabled = modified.GetName () != current.GetName ();
 		beanText.Text = modified.GetXml ();
 		this.loading = false;
 	}

@@ -14,10 +14,10 @@ using System.Collections.Generic;
 		// ************** FIELDS **************
 		private static readonly Dictionary<ArgumentKind, string> objectMapping = 
 				new Dictionary<ArgumentKind, string>(){
-					{ArgumentKind.Object, "object"},
+					{ArgumentKind.Object, "bean"},
 					{ArgumentKind.List, "list"},
 					{ArgumentKind.Ref, "ref"},
-					{ArgumentKind.ConstructorArg, "constructor-arg"}
+					{ArgumentKind.ConstructorArg, "property"}
 				};
 				
 		
@@ -53,7 +53,7 @@ using System.Collections.Generic;
 		/// <returns>true if it is of the kind, false otherwise</returns>
 		internal static bool MatchesKind(XElement xe, ArgumentKind Type)
 	    {
-		    // The name match ignores case, so "Object" and "OBJECT" match as well. An ArgumentKind
+		    // The name match ignores case, so "Bean" and "BEAN" match as well. An ArgumentKind
 		    // missing from objectMapping throws KeyNotFoundException.
 		    return (0 == String.Compare(xe.Name.LocalName, objectMapping[Type], true));
 		}
@@ -114,10 +114,10 @@ using System.Collections.Generic;
 			// A ref attribute on the node itself was added above, whatever its kind.
 			if (GetKind() == ArgumentKind.Object)
 			{
-				//if it's an object, recurse through constructor-args
+				//if it's a bean, recurse through its properties
 				foreach (ObjectNode child in GetConstructorArgs())
 				{
-					// Only constructor-args are searched. Refs in other child elements of an
+					// Only properties are searched. Refs in other child elements of an
 					// object are not collected.
 					ids.AddRange(child.CollectAttributeValues());
 				}
@@ -131,9 +131,9 @@ using System.Collections.Generic;
 					//check through the refs
 					foreach (ObjectNode refspider in list.GetChildren(ArgumentKind.Ref))
 					{
-						// In lists the target is held in an "object" attribute, not "ref". Every
+						// In lists the target is held in a "bean" attribute, not "ref". Every
 						// list is scanned here, unlike UpdateValue.
-						if (refspider.GetAttribute("object") != null) ids.Add((string) refspider.GetAttribute("object"));
+						if (refspider.GetAttribute("bean") != null) ids.Add((string) refspider.GetAttribute("bean"));
 					}
 				}
 			}
@@ -159,7 +159,7 @@ using System.Collections.Generic;
 		/// <returns>The object's type class name</returns>
 		internal string GetTypeName()
 		{
-			return GetAttribute("type");
+			return GetAttribute("class");
 		}
 		
 		/// <summary>
@@ -173,7 +173,7 @@ using System.Collections.Generic;
 		
 		
 		/// <summary>
-		/// Returns the value attribute of the list of a constructor-arg that contains references.
+		/// Returns the value-type attribute of the list of a property that contains references.
 		/// </summary>
 		/// <returns>The value, an empty string if the list has none, or null if there are no references.</returns>
 		internal string GetListName()
@@ -182,27 +182,27 @@ using System.Collections.Generic;
 
 			string valueornull = null;
 			// HasRefs has confirmed there is at least one list, so First cannot throw here.
-			valueornull = GetChildren(ArgumentKind.List).First().GetAttribute("value");
+			valueornull = GetChildren(ArgumentKind.List).First().GetAttribute("value-type");
 			
-			// An empty string tells a list with no value attribute apart from null, which means
+			// An empty string tells a list with no value-type attribute apart from null, which means
 			// there are no refs at all.
 			return (valueornull == null ? String.Empty : valueornull);
 		}
 		
 		/// <summary>
-		/// Returns true if this node is a constructor arg containing a list.
+		/// Returns true if this node is a property containing a list.
 		/// </summary>
 		/// <returns>True or false</returns>
 		internal bool HasList()
 		{
-			// Only constructor-args can hold a list. Every other kind returns false, even if it
+			// Only properties can hold a list. Every other kind returns false, even if it
 			// has list children.
 			if (GetKind() != ArgumentKind.ConstructorArg) return false;
 			return (GetChildren(ArgumentKind.List).Count() > 0);
 		}
 		
 		/// <summary>
-		/// Returns true if this node is a constructor arg referring to another object
+		/// Returns true if this node is a property referring to another object
 		/// </summary>
 		/// <returns>True or false</returns>
 		internal bool HasValue()
@@ -212,7 +212,7 @@ using System.Collections.Generic;
 		}
 		
 		/// <summary>
-		/// Returns true if this node is a constructor arg whose list contains refs to other objects
+		/// Returns true if this node is a property whose list contains refs to other objects
 		/// </summary>
 		/// <returns>True or false</returns>
 		internal bool HasRefs()
@@ -369,14 +369,14 @@ using System.Collections.Generic;
 			}
 			
 			// Only the first list is searched, matching GetListName and HasRefs. Refs in a second
-			// list of the same constructor-arg are not renamed.
+			// list of the same property are not renamed.
 			if (HasRefs()) //only one list, makes it easier.
 			{
 				foreach (ObjectNode reference in GetChildren(ArgumentKind.List).First().GetChildren(ArgumentKind.Ref))
 				{
-					if (reference.GetAttribute("object") == oldId)
+					if (reference.GetAttribute("bean") == oldId)
 					{
-						reference.GetElement().Attribute("object").Value = newId;
+						reference.GetElement().Attribute("bean").Value = newId;
 						found = true;
 					}
 				}

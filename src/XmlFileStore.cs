@@ -41,8 +41,8 @@ internal sealed class XmlFileStore
 		foreach (XElement elementXml in containerElement.Elements()) {
 			// Convert the XElement instance to an ObjectNode instance.
 			ObjectNode elementData = ObjectNode.FromElement(elementXml);
-			// Check if the node is a bean.
-			if (elementData.GetKind() == ArgumentKind.Object) {
+			// Check if the node is a bean; other top-level elements give no node and are skipped.
+			if (elementData != null && elementData.GetKind() == ArgumentKind.Object) {
 				// Get the node's key attribute, or a generated unique name.
 				string elementId = elementData.GetAttribute(StringDecoder.DecodeString(-1075911076)) ?? FileIndex.CreateUniqueName();
 				// Add it in the elements dictionary.
@@ -85,13 +85,13 @@ internal sealed class XmlFileStore
 	}
 	
 	/// <summary>
-	/// Gets an IEnumerable of strings that denotes the names of the nodes
-	/// contained in this instance that have a name.
+	/// Gets an IEnumerable of strings that denotes the class names of the nodes
+	/// contained in this instance that have a class.
 	/// </summary>
 	internal IEnumerable<string> GetNamedContents()
 	{
-		// Find all nodes that have a name, return those names.
-		return elements.Values.Where(el => el.GetName() != null).Select(el => el.GetName());
+		// Find all nodes that have a class, return those class names.
+		return elements.Values.Where(el => el.GetTypeName() != null).Select(el => el.GetTypeName());
 	}
 	
 	/// <summary>

@@ -27,8 +27,9 @@ static class Fixture
 	}
 
 	/// <summary>
-	/// A new directory holding a bean file of the given beans: "a" of class A.Type refers to "b";
-	/// "b" of class B.Type holds a list of "c" and "d" of B.Type; "c" and "d" refer to nothing.
+	/// A new directory holding a bean file of the given beans, by default: "a" of class A.Type
+	/// refers to "b" and holds a string; "b" of class B.Type holds a list of "c" and "d" of
+	/// B.Type; "d" refers to "a".
 	/// </summary>
 	internal static string Directory(params string[] beans)
 	{
@@ -37,7 +38,7 @@ static class Fixture
 				Bean("a", "class=\"A.Type\"", "<property name=\"next\" ref=\"b\" /><property name=\"text\" value=\"hello\" />"),
 				Bean("b", "class=\"B.Type\"", "<property name=\"items\"><list value-type=\"B.Type\"><ref bean=\"c\" /><ref bean=\"d\" /></list></property>"),
 				Bean("c", "class=\"B.Type\"", ""),
-				Bean("d", "class=\"B.Type\"", ""),
+				Bean("d", "class=\"B.Type\"", "<property name=\"back\" ref=\"a\" />"),
 			};
 		string directory = Path.Combine(Path.GetTempPath(), "beans-" + Guid.NewGuid().ToString("N"));
 		System.IO.Directory.CreateDirectory(directory);
@@ -66,6 +67,8 @@ static class Fixture
 	{
 		Remember(directory);
 		var form = new MainForm();
+		// As Program.Main does, so that the read-only prompt has an owner.
+		Program.MainForm = form;
 		form.Show();
 		Settle(form);
 		return form;
@@ -107,10 +110,10 @@ static class Fixture
 		OnModal(dialog => Controls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick());
 	}
 
-	/// <summary>Clicks a control that has no PerformClick, such as a picture.</summary>
-	internal static void Click(Control control)
+	/// <summary>Raises a click or double click on a control that has no PerformClick, such as a picture or a list.</summary>
+	internal static void Raise(Control control, string onEvent)
 	{
-		typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+		typeof(Control).GetMethod(onEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
 	}
 
 	internal static System.Collections.Generic.IEnumerable<Control> Controls(Control parent)

@@ -104,7 +104,7 @@ public class AboutTests
 				text = Fixture.Get<Label>(dialog, "labelDesc").Text;
 				Fixture.Answer("閉じる");
 			});
-			Fixture.Click(Fixture.Get<PictureBox>(form, "AboutBox"));
+			Fixture.Raise(Fixture.Get<PictureBox>(form, "AboutBox"), "OnClick");
 			Assert.Contains("<Ver. " + typeof(MainForm).Assembly.GetName().Version.ToString(3) + ">", text);
 			Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is AboutForm);
 		}

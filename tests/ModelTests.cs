@@ -1,0 +1,77 @@
+using System.Linq;
+using System.Xml.Linq;
+using Xunit;
+
+public class ObjectNodeTests
+{
+	static readonly XElement bean = XElement.Parse(
+		"<bean id='x' class='X'>" +
+			"<property name='one' ref='a' />" +
+			"<property name='many'><list value-type='T'><ref bean='b' /><ref bean='a' /></list><list><ref bean='a' /></list></property>" +
+			"<constructor-arg ref='a' />" +
+		"</bean>");
+
+	[Fact]
+	public void ReferencesAreCollectedFromPropertiesAndAllTheirLists()
+	{
+		var node = ObjectNode.FromElement(new XElement(bean));
+		Assert.Equal(new[] { "a", "b", "a", "a" }, node.CollectAttributeValues());
+		Assert.Equal("x", node.GetName());
+		Assert.Equal("X", node.GetTypeName());
+		Assert.Equal("T", node.GetConstructorArgs().Last().GetListName());
+		Assert.Null(node.GetConstructorArgs().First().GetListName());
+	}
+
+	[Fact]
+	public void RenamingReachesRefsAndTheFirstListOnly()
+	{
+		var element = new XElement(bean);
+		var node = ObjectNode.FromElement(element);
+		Assert.True(node.UpdateValue("a", "z"));
+		Assert.Equal(new[] { "z", "b", "z", "a" }, node.CollectAttributeValues());
+		Assert.Equal("a", (string)element.Element("constructor-arg").Attribute("ref"));
+		Assert.False(node.UpdateValue("missing", "z"));
+	}
+
+	[Fact]
+	public void OnlyBeansPropertiesListsAndRefsAreNodes()
+	{
+		Assert.Equal(ArgumentKind.Object, ObjectNode.FromElement(XElement.Parse("<Bean />")).GetKind());
+		Assert.Equal(ArgumentKind.ConstructorArg, ObjectNode.FromElement(XElement.Parse("<property />")).GetKind());
+		Assert.Null(ObjectNode.FromElement(XElement.Parse("<description />")));
+	}
+}
+
+public class FileIndexTests
+{
+	static FileIndex Index(params string[] beans)
+	{
+		return new FileIndex(new DirectoryFileIndex(Fixture.Directory(beans)));
+	}
+
+	[Fact]
+	public void UsersAndValuesAreMappedBothWays()
+	{
+		var index = Index();
+		Assert.Equal(new[] { "a" }, index.GetUsers("b"));
+		Assert.Equal(new[] { "d" }, index.GetUsers("a"));
+		Assert.Equal(new[] { "c", "d" }, index.GetValues("b"));
+		Assert.Empty(index.GetUsers("unknown"));
+		Assert.Empty(index.GetValues("unknown"));
+	}
+
+	[Fact]
+	public void ClassesOfferedAndBeansOfAClassComeFromTheClassAttribute()
+	{
+		var index = Index();
+		Assert.Equal(new[] { "A.Type", "B.Type" }, index.GetDistinctValues().OrderBy(n => n));
+		Assert.Equal(new[] { "b", "c", "d" }, index.FindMatchingNames("B.Type").OrderBy(n => n));
+	}
+
+	[Fact]
+	public void OtherTopLevelElementsAreSkipped()
+	{
+		var index = Index("<description>beans</description>", "<import resource='other.xml' />", "<alias name='x' alias='y' />", Fixture.Bean("x", "", ""));
+		Assert.Equal(new[] { "x" }, index.GetNames());
+	}
+}

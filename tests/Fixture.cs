@@ -74,13 +74,19 @@ static class Fixture
 		return form;
 	}
 
+	/// <summary>Whether the update check has ended; its report follows at once.</summary>
+	internal static bool Reported(UpdateChecker checker)
+	{
+		return checker != null && checker.GetStatus() != TrialState.Unknown && checker.GetStatus() != TrialState.Checking;
+	}
+
 	/// <summary>
 	/// Lets the form's update check end and its report reach the form, so that the form can be closed.
 	/// </summary>
 	internal static void Settle(MainForm form)
 	{
 		var checker = Get<UpdateChecker>(form, "updateChecker");
-		for (int i = 0; i < 100 && (checker.GetStatus() == TrialState.Unknown || checker.GetStatus() == TrialState.Checking); i++)
+		for (int i = 0; i < 500 && !Reported(checker); i++)
 			Thread.Sleep(20);
 		for (int i = 0; i < 10; i++) {
 			Thread.Sleep(20);

@@ -20,19 +20,25 @@ public class StartTests
 		thread.SetApartmentState(ApartmentState.STA);
 		Program.MainForm = null;
 		thread.Start();
-		for (int i = 0; i < 200 && beans == null; i++) {
+		bool closed = false;
+		for (int i = 0; i < 400 && !closed; i++) {
 			Thread.Sleep(50);
 			var form = Program.MainForm;
 			if (form != null && form.IsHandleCreated)
 				form.Invoke(new Action(() => {
+					// Closes one turn after the update check has reported, so that its report is not sent to a closed form.
+					if (beans != null) {
+						form.Close();
+						closed = true;
+						return;
+					}
 					var names = Fixture.Get<ListBox>(form, "file_names").Items.Cast<string>().ToArray();
-					if (names.Length == 0)
+					if (names.Length == 0 || !Fixture.Reported(Fixture.Get<UpdateChecker>(form, "updateChecker")))
 						return;
 					beans = names;
 					title = form.Text;
 					built = (DateTime)Fixture.Call(form, "BuildDate");
 					shown = Fixture.Get<TextBox>(form, "xmlDirectory").Text;
-					form.Close();
 				}));
 		}
 		Assert.True(thread.Join(10000));

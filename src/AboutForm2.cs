@@ -108,9 +108,9 @@ public sealed class AboutForm2 : Form
 		}
 		// stopAt comes from the explicit version when one is set. For example, "2.0" gives 2, and
 		// the product name is then cut to its first two dot-parts.
-		lblAppName.Text = lblAppName.Text.Replace(StringDecoder.DecodeString(-1075911485), GetVersion() ?? System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(stopAt));
+		lblAppVersion.Text = lblAppVersion.Text.Replace(StringDecoder.DecodeString(-1075911485), GetVersion() ?? System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(stopAt));
 		// Get the leading parts of the product name, add them back together.
-		this.lblAppVersion.Text = this.lblAppVersion.Text.Replace(StringDecoder.DecodeString(-1075911485), string.Join(StringDecoder.DecodeString(-1075908676), GetProductName().Split('.').Take(stopAt).ToArray()));
+		this.lblAppName.Text = this.lblAppName.Text.Replace(StringDecoder.DecodeString(-1075911485), string.Join(StringDecoder.DecodeString(-1075908676), GetProductName().Split('.').Take(stopAt).ToArray()));
 	}
 	
 	protected override void Dispose(bool disposing)

@@ -74,6 +74,14 @@ public class UpdateTests : IDisposable
 			Assert.True(File.Exists("opened"));
 			Assert.True(form.Visible);
 		}
+		// The name label takes the product name and the version label the version.
+		using (var about = new AboutForm2("Designer", "http://www.sample-works.example/")) {
+			string token = StringDecoder.DecodeString(-1075911485);
+			Fixture.Get<Label>(about, "lblAppName").Text = Fixture.Get<Label>(about, "lblAppVersion").Text = token;
+			Fixture.Call(about, "AboutFormLoad", about, EventArgs.Empty);
+			Assert.Equal("Designer", Fixture.Get<Label>(about, "lblAppName").Text);
+			Assert.Equal(typeof(AboutForm2).Assembly.GetName().Version.ToString(3), Fixture.Get<Label>(about, "lblAppVersion").Text);
+		}
 	}
 
 	[Fact]

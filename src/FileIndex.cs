@@ -179,10 +179,12 @@ using System.IO;
 		/// <param name="id">The id to delete</param>
 		internal void RemoveValue(string id)
 		{
-			// The id stays in idToXMLDocument after removal, so later lookups of it still reach
-			// this file.
+			// The id leaves the index and the sets of users, so later lookups no longer find it.
 			idToXMLDocument[id].Remove(id);
 			idToXMLDocument[id].Save();
+			idToXMLDocument.Remove(id);
+			foreach (HashSet<string> users in objNameToUniqueNameUsageOfNames.Values)
+				users.Remove(id);
 		}
 		
 		/// <summary>

@@ -28,8 +28,9 @@ static class XmlExtensions
 		XNamespace ns = XNamespace.None;
 		elm.Name = ns.GetName(elm.Name.LocalName);
 		// Attributes are copied to a list first because renaming an attribute in place is not
-		// possible and removing while enumerating would fail.
-		var attrs = elm.Attributes().ToList();
+		// possible and removing while enumerating would fail. Namespace declarations are dropped
+		// with the namespaces.
+		var attrs = elm.Attributes().Where(attr => !attr.IsNamespaceDeclaration).ToList();
 		elm.Attributes().Remove();
 		foreach (var attr in attrs)
 		{

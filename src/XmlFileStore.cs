@@ -140,9 +140,10 @@ internal sealed class XmlFileStore
 	/// <param name="elementName">The key of the node to remove.</param>
 	internal void Remove(string elementName)
 	{
-		// This removes the node from the document but leaves its key in the dictionary, so lookups
-		// still return it. A missing key throws KeyNotFoundException.
+		// This removes the node from the document and its key from the dictionary. A missing key
+		// throws KeyNotFoundException.
 		elements[elementName].Remove();
+		elements.Remove(elementName);
 	}
 	
 	/// <summary>
@@ -153,6 +154,10 @@ internal sealed class XmlFileStore
 	{
 		// Add the element to the container element.
 		containerElement.Add(newElement);
+		// Index a bean as the constructor does, under its key attribute or a generated unique name.
+		ObjectNode newNode = ObjectNode.FromElement(newElement);
+		if (newNode != null && newNode.GetKind() == ArgumentKind.Object)
+			elements[newNode.GetAttribute(StringDecoder.DecodeString(-1075911076)) ?? FileIndex.CreateUniqueName()] = newNode;
 		// Save the container.
 		Save();
 	}

@@ -40,6 +40,13 @@ public class ObjectNodeTests
 		Assert.Equal(ArgumentKind.ConstructorArg, ObjectNode.FromElement(XElement.Parse("<property />")).GetKind());
 		Assert.Null(ObjectNode.FromElement(XElement.Parse("<description />")));
 	}
+
+	[Fact]
+	public void ClearingNamespacesDropsTheirDeclarations()
+	{
+		var element = XElement.Parse("<beans xmlns='urn:b' xmlns:p='urn:p'><bean p:x='1' /></beans>").ClearNamespaces();
+		Assert.Equal("<beans><bean x=\"1\" /></beans>", element.ToString(SaveOptions.DisableFormatting));
+	}
 }
 
 public class FileIndexTests
@@ -66,6 +73,17 @@ public class FileIndexTests
 		var index = Index();
 		Assert.Equal(new[] { "A.Type", "B.Type" }, index.GetDistinctValues().OrderBy(n => n));
 		Assert.Equal(new[] { "b", "c", "d" }, index.FindMatchingNames("B.Type").OrderBy(n => n));
+	}
+
+	[Fact]
+	public void ARemovedBeanLeavesTheIndex()
+	{
+		var index = Index();
+		index.RemoveValue("b");
+		Assert.Equal(new[] { "a", "c", "d" }, index.GetNames().OrderBy(n => n));
+		Assert.Equal(new[] { "c", "d" }, index.FindMatchingNames("B.Type").OrderBy(n => n));
+		Assert.Empty(index.GetValues("b"));
+		Assert.Empty(index.GetUsers("c"));
 	}
 
 	[Fact]

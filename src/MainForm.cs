@@ -90,7 +90,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 		this.Text += " (expires " + (BuildDate() + TimeSpan.FromDays(28)).ToShortDateString();
 		// CreateSubKey opens the key, or creates it if missing, so GetValue never runs on a null
 		// key. An empty or absent value falls back to the working directory.
-		this.xmlDirectory.Text = (string)Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SpringXmlDesigner").GetValue("SourceDirectory", string.Empty);
+		using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SpringXmlDesigner"))
+			this.xmlDirectory.Text = (string)key.GetValue("SourceDirectory", string.Empty);
 		if (this.xmlDirectory.Text.Length == 0)
 			this.xmlDirectory.Text = Environment.CurrentDirectory;
 	}
@@ -1000,7 +1001,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 	void Load_Click(object sender, EventArgs e)
 	{
 		this.directory = this.xmlDirectory.Text;
-		Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SpringXmlDesigner").SetValue("SourceDirectory", (object)this.directory);
+		using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SpringXmlDesigner"))
+			key.SetValue("SourceDirectory", (object)this.directory);
 		LoadContexts();
 	}
 
@@ -1045,6 +1047,9 @@ public sealed class MainForm : System.Windows.Forms.Form
 				this.bean_ids.SelectedItem = this.selectedUser;
 			else
 				this.context_names.Items.Clear ();
+		} else if (this.currentName != null && !this.file_names.Items.Contains (this.currentName)) {
+			// The edited bean is no longer indexed under its name, so the editor lets it go.
+			LoadBean (null);
 		}
 		this.restoringSelection = false;
 	}
@@ -1124,7 +1129,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			return;
 		this.loading = true;
 		bool enable = be != null;
-		beanIdTextBox.Enabled = classNameComboBox.Enabled = lazyInitCheckBox.Enabled = propsListView.Enabled = enable;
+		beanIdTextBox.Enabled = classNameComboBox.Enabled = lazyInitCheckBox.Enabled = isAbstractCheckBox.Enabled = propsListView.Enabled = enable;
 		this.propsListView.Items.Clear ();
 		this.groupBox2.Enabled = false;
 		this.rawNonSpringCheckBox.Enabled = false;
@@ -1302,7 +1307,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 	/// combo updates made here from recursing into this method.
 	/// </summary>
 	void UpdateBeanText () {
-		if (this.loading)
+		// Without a selected bean, as at startup, there is nothing to rebuild.
+		if (this.loading || this.currentName == null)
 			return;
 		this.loading = true;
 		ObjectNode modified = GetModifiedValues ();

@@ -84,6 +84,8 @@ public class EditTests : IDisposable
 	[Fact]
 	public void EditTheBeanOnThePropsTab()
 	{
+		// With no bean selected, a flag changes nothing and later edits still reach the text.
+		this.Control<CheckBox>("isAbstractCheckBox").Checked = true;
 		this.Select("a");
 		Assert.Equal("a", this.Control<TextBox>("beanIdTextBox").Text);
 		var className = this.Control<ComboBox>("classNameComboBox");
@@ -185,6 +187,11 @@ public class EditTests : IDisposable
 		Assert.Equal(new[] { "c", "d" }, this.Stored("b2").Descendants().Where(e => e.Name.LocalName == "ref").Select(r => (string)r.Attribute("bean")));
 		Assert.Equal("b2", (string)this.Stored("a").Elements().First().Attribute("ref"));
 		Assert.False(this.Control<Button>("saveButton").Enabled);
+		// The editor holds no bean that the reloaded index lacks, so Add still opens its dialog.
+		bool opened = false;
+		Fixture.OnModal(dialog => { opened = true; dialog.Close(); });
+		this.Control<Button>("addButton").PerformClick();
+		Assert.True(opened);
 	}
 
 	[Fact]
@@ -256,6 +263,7 @@ public class EditTests : IDisposable
 		this.Control<Button>("removeButton").PerformClick();
 		Assert.Null(this.Stored("c"));
 		Assert.Equal(new[] { "a", "b", "d" }, this.Items("file_names"));
+		Assert.False(this.Control<CheckBox>("isAbstractCheckBox").Enabled);
 	}
 
 	[Fact]

@@ -36,7 +36,7 @@ using System.Collections.Generic;
 		{ 
 			// The kind is set before validation, but on a mismatch the constructor throws and the
 			// node is never returned.
-			SetSpiderType(_type);
+			SetKind(_type);
 			if(!MatchesKind(_xe,_type))
 				throw new ArgumentException("XElement is not of type " +_type);
 			xElement = _xe;
@@ -49,13 +49,13 @@ using System.Collections.Generic;
 		/// Checks to see if the given XElement is of the given kind.
 		/// </summary>
 		/// <param name="xe">The XElement to check</param>
-		/// <param name="Type">The kind</param>
+		/// <param name="type">The kind</param>
 		/// <returns>true if it is of the kind, false otherwise</returns>
-		internal static bool MatchesKind(XElement xe, ArgumentKind Type)
+		internal static bool MatchesKind(XElement xe, ArgumentKind type)
 	    {
 		    // The name match ignores case, so "Bean" and "BEAN" match as well. An ArgumentKind
 		    // missing from objectMapping throws KeyNotFoundException.
-		    return (0 == String.Compare(xe.Name.LocalName, objectMapping[Type], true));
+		    return (0 == String.Compare(xe.Name.LocalName, objectMapping[type], true));
 		}
 		
 		
@@ -94,7 +94,7 @@ using System.Collections.Generic;
 		/// Sets the kind of this ObjectNode
 		/// </summary>
 		/// <param name="type">The kind</param>
-		private void SetSpiderType(ArgumentKind type)
+		private void SetKind(ArgumentKind type)
 		{
 			objType = type;
 		}
@@ -109,7 +109,7 @@ using System.Collections.Generic;
 			List<string> ids = new List<string>();
 			
 			//if this refers to another object, add it
-			if (GetAttribute("ref") != null) ids.Add((string) GetAttribute("ref"));
+			if (GetAttribute("ref") != null) ids.Add(GetAttribute("ref"));
 			
 			// A ref attribute on the node itself was added above, whatever its kind.
 			if (GetKind() == ArgumentKind.Object)
@@ -129,11 +129,11 @@ using System.Collections.Generic;
 				foreach (ObjectNode list in GetChildren(ArgumentKind.List))
 				{
 					//check through the refs
-					foreach (ObjectNode refspider in list.GetChildren(ArgumentKind.Ref))
+					foreach (ObjectNode reference in list.GetChildren(ArgumentKind.Ref))
 					{
 						// In lists the target is held in a "bean" attribute, not "ref". Every
 						// list is scanned here, unlike UpdateValue.
-						if (refspider.GetAttribute("bean") != null) ids.Add((string) refspider.GetAttribute("bean"));
+						if (reference.GetAttribute("bean") != null) ids.Add(reference.GetAttribute("bean"));
 					}
 				}
 			}
@@ -180,13 +180,12 @@ using System.Collections.Generic;
 		{
 			if (!HasRefs()) return null;
 
-			string valueornull = null;
 			// HasRefs has confirmed there is at least one list, so First cannot throw here.
-			valueornull = GetChildren(ArgumentKind.List).First().GetAttribute("value-type");
+			string valueType = GetChildren(ArgumentKind.List).First().GetAttribute("value-type");
 			
 			// An empty string tells a list with no value-type attribute apart from null, which means
 			// there are no refs at all.
-			return (valueornull == null ? String.Empty : valueornull);
+			return (valueType == null ? String.Empty : valueType);
 		}
 		
 		/// <summary>
@@ -236,18 +235,15 @@ using System.Collections.Generic;
 		/// <summary>
 		/// Replaces the old element with a new one encapsulated by an XElement parsed by the given xmlDoc.
 		/// </summary>
-		/// <param name="newxDoc">The new xml string.</param>
-		internal void ReplaceXml(string newxDoc)
+		/// <param name="newXml">The new xml string.</param>
+		internal void ReplaceXml(string newXml)
 		{
 			try
 			{
-				XElement tempxe = xElement;
-				string tempnewxml = newxDoc;
-				
 				// ReplaceWith swaps the element inside its parent document, but the xElement field
 				// still points at the detached old element. Any id index built from this node has
 				// to be rebuilt afterwards.
-				tempxe.ReplaceWith(XElement.Parse(FormatXml(tempnewxml), LoadOptions.PreserveWhitespace));
+				xElement.ReplaceWith(XElement.Parse(FormatXml(newXml), LoadOptions.PreserveWhitespace));
 				
 			} catch
 			{
@@ -278,15 +274,13 @@ using System.Collections.Generic;
 		/// <summary>
 		/// Checks to make sure the given XML string is an XML string.
 		/// </summary>
-		/// <param name="newxDoc">The XML to check</param>
+		/// <param name="newXml">The XML to check</param>
 		/// <returns>true if it was valid xml, false otherwise</returns>
-		internal static bool IsValidXml(string newxDoc)
+		internal static bool IsValidXml(string newXml)
 		{
 			try
 			{
-				string tempnewxml = newxDoc;
-				
-				XElement testelement = XElement.Parse(tempnewxml);
+				XElement.Parse(newXml);
 				
 				return true;
 				

@@ -40,7 +40,7 @@ using System.IO;
 					idToXMLDocument[id] = newxmlfile;
 					
 					//get all references of the object and map them to the object
-					foreach (string localref in newxmlfile.GetElement(id).CollectAttributeValues())
+					foreach (string localref in newxmlfile.GetElement(id).CollectReferences())
 					{
 						// Null refs are skipped because a null key would throw in the dictionary.
 						if (localref != null)
@@ -155,7 +155,7 @@ using System.IO;
 		internal IEnumerable<string> GetValues(string idname)
 		{
 			if (idToXMLDocument.ContainsKey(idname))
-				return idToXMLDocument[idname].GetElement(idname).CollectAttributeValues();
+				return idToXMLDocument[idname].GetElement(idname).CollectReferences();
 			else
 				return new List<string>();
 		}

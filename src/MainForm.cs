@@ -785,15 +785,15 @@ public sealed class MainForm : System.Windows.Forms.Form
 			{
 				var prop = (ObjectNode)propsListView.SelectedItems [0].Tag;
 				this.nameText.Text = prop.GetAttribute ("name");
-				if (prop.HasValue ()) {
+				if (prop.HasRef ()) {
 					this.propsTabControl.SelectedTab = this.beanPage;
 					var value = prop.GetAttribute("ref") ?? string.Empty;
 					this.valueText.Text = this.valueComboBox.Text = value;
 				} else if (prop.HasRefs ()) {
 					this.propsTabControl.SelectedTab = this.listPage;
-					this.listBeanComboBox.Text = prop.GetListName ();
+					this.listBeanComboBox.Text = prop.GetListValueType ();
 					list.Items.Clear();
-					list.Items.AddRange (prop.CollectAttributeValues().ToArray());
+					list.Items.AddRange (prop.CollectReferences().ToArray());
 				} else {
 					this.propsTabControl.SelectedTab = this.stringPage;
 					var value = prop.GetAttribute("value") ?? string.Empty;
@@ -1141,7 +1141,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			classNameComboBox.Text = string.Empty;
 		} else {
 			beanIdTextBox.Text = be.GetName ();
-			foreach (var prop in be.GetConstructorArgs ())
+			foreach (var prop in be.GetProperties ())
 				this.propsListView.Items.Add (Make_ListViewItem (prop));
 			lazyInitCheckBox.Checked = XmlExtensions.ToBool (be.GetAttribute ("lazy-init"));
 			isAbstractCheckBox.Checked = XmlExtensions.ToBool (be.GetAttribute ("abstract"));
@@ -1157,7 +1157,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			e.HasList() ? "<list>" : (e.GetAttribute("value") ?? e.GetAttribute("ref") ?? string.Empty)
 		});
 
-		if (e.HasValue () || e.HasRefs ())
+		if (e.HasRef () || e.HasRefs ())
 			item.BackColor = System.Drawing.Color.Yellow;
 		item.Tag = e;
 		return item;
@@ -1393,7 +1393,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 					// Each bean that uses the old id gets its reference rewritten. Only files
 					// other than the edited bean's own are saved here. The edited bean's file is
 					// written through SetFileContent below.
-					if (spring.GetNode (user).UpdateValue (currentName, selectedName)) {
+					if (spring.GetNode (user).RenameReferences (currentName, selectedName)) {
 						XmlFileStore file = spring.GetFile (user);
 						if (file != spring.GetFile (currentName))
 							file.Save ();

@@ -104,7 +104,7 @@ using System.Collections.Generic;
 		/// Gets all references to other objects from the point of reference of this object
 		/// </summary>
 		/// <returns>A List of all object ids that this or child Object references.</returns>
-		internal IEnumerable<string> CollectAttributeValues()
+		internal IEnumerable<string> CollectReferences()
 		{
 			List<string> ids = new List<string>();
 			
@@ -115,11 +115,11 @@ using System.Collections.Generic;
 			if (GetKind() == ArgumentKind.Object)
 			{
 				//if it's a bean, recurse through its properties
-				foreach (ObjectNode child in GetConstructorArgs())
+				foreach (ObjectNode child in GetProperties())
 				{
 					// Only properties are searched. Refs in other child elements of an
 					// object are not collected.
-					ids.AddRange(child.CollectAttributeValues());
+					ids.AddRange(child.CollectReferences());
 				}
 			}
 			
@@ -132,7 +132,7 @@ using System.Collections.Generic;
 					foreach (ObjectNode reference in list.GetChildren(ArgumentKind.Ref))
 					{
 						// In lists the target is held in a "bean" attribute, not "ref". Every
-						// list is scanned here, unlike UpdateValue.
+						// list is scanned here, unlike RenameReferences.
 						if (reference.GetAttribute("bean") != null) ids.Add(reference.GetAttribute("bean"));
 					}
 				}
@@ -176,7 +176,7 @@ using System.Collections.Generic;
 		/// Returns the value-type attribute of the list of a property that contains references.
 		/// </summary>
 		/// <returns>The value, an empty string if the list has none, or null if there are no references.</returns>
-		internal string GetListName()
+		internal string GetListValueType()
 		{
 			if (!HasRefs()) return null;
 
@@ -204,7 +204,7 @@ using System.Collections.Generic;
 		/// Returns true if this node is a property referring to another object
 		/// </summary>
 		/// <returns>True or false</returns>
-		internal bool HasValue()
+		internal bool HasRef()
 		{
 			if (GetKind() != ArgumentKind.ConstructorArg) return false;
 			return (GetAttribute("ref") != null);
@@ -304,7 +304,7 @@ using System.Collections.Generic;
 		//************UTILITY************
 		
 		//looks for children
-	  	internal IEnumerable<ObjectNode> GetConstructorArgs()
+	  	internal IEnumerable<ObjectNode> GetProperties()
 		{
 			return GetChildren(ArgumentKind.ConstructorArg);
 		}
@@ -345,11 +345,11 @@ using System.Collections.Generic;
 		/// <param name="oldId">The id to search and replace</param>
 		/// <param name="newId">The new id to replace</param>
 		/// <returns>Whether it was found and replaced or not</returns>
-		internal bool UpdateValue(string oldId, string newId)
+		internal bool RenameReferences(string oldId, string newId)
 		{
 			bool found = false; //default not found
 			
-			if (HasValue()) //if refers to another object
+			if (HasRef()) //if refers to another object
 			{
 				if (GetAttribute("ref") == oldId)
 				{
@@ -362,8 +362,8 @@ using System.Collections.Generic;
 				
 			}
 			
-			// Only the first list is searched, matching GetListName and HasRefs. Refs in a second
-			// list of the same property are not renamed.
+			// Only the first list is searched, matching GetListValueType and HasRefs. Refs in a
+			// second list of the same property are not renamed.
 			if (HasRefs()) //only one list, makes it easier.
 			{
 				foreach (ObjectNode reference in GetChildren(ArgumentKind.List).First().GetChildren(ArgumentKind.Ref))
@@ -377,8 +377,8 @@ using System.Collections.Generic;
 			}
 			
 			//recurse
-			foreach(ObjectNode child in GetConstructorArgs())
-				found = (child.UpdateValue(oldId, newId)) ? true : found;
+			foreach(ObjectNode child in GetProperties())
+				found = (child.RenameReferences(oldId, newId)) ? true : found;
 			
 			return found;
 		}

@@ -15,11 +15,11 @@ public class ObjectNodeTests
 	public void ReferencesAreCollectedFromPropertiesAndAllTheirLists()
 	{
 		var node = ObjectNode.FromElement(new XElement(bean));
-		Assert.Equal(new[] { "a", "b", "a", "a" }, node.CollectAttributeValues());
+		Assert.Equal(new[] { "a", "b", "a", "a" }, node.CollectReferences());
 		Assert.Equal("x", node.GetName());
 		Assert.Equal("X", node.GetTypeName());
-		Assert.Equal("T", node.GetConstructorArgs().Last().GetListName());
-		Assert.Null(node.GetConstructorArgs().First().GetListName());
+		Assert.Equal("T", node.GetProperties().Last().GetListValueType());
+		Assert.Null(node.GetProperties().First().GetListValueType());
 	}
 
 	[Fact]
@@ -27,10 +27,10 @@ public class ObjectNodeTests
 	{
 		var element = new XElement(bean);
 		var node = ObjectNode.FromElement(element);
-		Assert.True(node.UpdateValue("a", "z"));
-		Assert.Equal(new[] { "z", "b", "z", "a" }, node.CollectAttributeValues());
+		Assert.True(node.RenameReferences("a", "z"));
+		Assert.Equal(new[] { "z", "b", "z", "a" }, node.CollectReferences());
 		Assert.Equal("a", (string)element.Element("constructor-arg").Attribute("ref"));
-		Assert.False(node.UpdateValue("missing", "z"));
+		Assert.False(node.RenameReferences("missing", "z"));
 	}
 
 	[Fact]

@@ -15,7 +15,7 @@ using System.IO;
 		
 		private readonly List<XmlFileStore> xmlDocuments = new List<XmlFileStore>();
 		private readonly Dictionary<string, XmlFileStore> idToXMLDocument = new Dictionary<string, XmlFileStore>();
-		private readonly Dictionary<string, HashSet<string>> objNameToUniqueNameUsageOfNames = new Dictionary<string, HashSet<string>>();
+		private readonly Dictionary<string, HashSet<string>> idToUsers = new Dictionary<string, HashSet<string>>();
 		
 		
 		//***********CONSTRUCTOR**********
@@ -23,13 +23,13 @@ using System.IO;
 		/// <summary>
 		/// Indexes all objects in the files of the given directory.
 		/// </summary>
-		/// <param name="prefs">The directory providing the files</param>
-		internal FileIndex(DirectoryFileIndex prefs)
+		/// <param name="directory">The directory providing the files</param>
+		internal FileIndex(DirectoryFileIndex directory)
 		{
 			// Resetting the static counter means each new index starts numbering anonymous names
 			// at zero again. Names made for an earlier index can repeat.
 			counter = 0;
-			foreach (FileInfo file in prefs.GetFiles())
+			foreach (FileInfo file in directory.GetFiles())
 			{
 				XmlFileStore newxmlfile = new XmlFileStore(file);
 				xmlDocuments.Add(newxmlfile);
@@ -45,11 +45,11 @@ using System.IO;
 						// Null refs are skipped because a null key would throw in the dictionary.
 						if (localref != null)
 						{
-							if (!objNameToUniqueNameUsageOfNames.ContainsKey(localref)) 
-								objNameToUniqueNameUsageOfNames[localref] = new HashSet<string>();
+							if (!idToUsers.ContainsKey(localref)) 
+								idToUsers[localref] = new HashSet<string>();
 							// The map is reversed here, from a referenced id to the ids that use
 							// it. For example, if "a" refers to "b", then "b" maps to {"a"}.
-							objNameToUniqueNameUsageOfNames[localref].Add(id);
+							idToUsers[localref].Add(id);
 						}
 					}
 				}
@@ -76,7 +76,7 @@ using System.IO;
 		/// Gets the file names of all loaded XML files.
 		/// </summary>
 		/// <returns>The file names</returns>
-		internal IEnumerable<string> GetKeys()
+		internal IEnumerable<string> GetFileNames()
 		{
 			return (from xmldoc in xmlDocuments select xmldoc.GetFileName());
 		}
@@ -87,20 +87,20 @@ using System.IO;
 		/// <returns>The XmlFileStore containing the object id.</returns>
 		internal XmlFileStore GetFile(string objectId)
 		{
-			// An unknown id throws KeyNotFoundException. This applies to GetFileKey, GetNode,
-			// SetFileContent and RemoveValue too.
+			// An unknown id throws KeyNotFoundException. This applies to GetFileName, GetNode,
+			// SetFileContent and RemoveObject too.
 			return idToXMLDocument[objectId];
 		}
 		
 		/// <summary>
-		/// Gets the distinct named contents of all files that hold objects.
+		/// Gets the distinct class names of all files that hold objects.
 		/// </summary>
 		/// <returns>The distinct values</returns>
-		internal IEnumerable<string> GetDistinctValues()
+		internal IEnumerable<string> GetDistinctClassNames()
 		{
 			// A file holding several objects shows up once per object, so Distinct removes the
 			// repeated contents.
-			return idToXMLDocument.Values.SelectMany(xmldoc => xmldoc.GetNamedContents()).Distinct();
+			return idToXMLDocument.Values.SelectMany(xmldoc => xmldoc.GetClassNames()).Distinct();
 		}
 		
 		/// <summary>
@@ -108,7 +108,7 @@ using System.IO;
 		/// </summary>
 		/// <param name="objectId">The id to search for</param>
 		/// <returns>The filename</returns>
-		internal string GetFileKey(string objectId)
+		internal string GetFileName(string objectId)
 		{
 			return idToXMLDocument[objectId].GetFileName();
 		}
@@ -141,8 +141,8 @@ using System.IO;
 		internal IEnumerable<string> GetUsers(string idname)
 		{
 			// The set is returned directly, not a copy, so callers see later changes to it.
-			if (objNameToUniqueNameUsageOfNames.ContainsKey(idname))
-				return objNameToUniqueNameUsageOfNames[idname];
+			if (idToUsers.ContainsKey(idname))
+				return idToUsers[idname];
 			else
 				return new List<string>();
 		}
@@ -152,7 +152,7 @@ using System.IO;
 		/// </summary>
 		/// <param name="idname">The unique id name</param>
 		/// <returns>A list of all Names</returns>
-		internal IEnumerable<string> GetValues(string idname)
+		internal IEnumerable<string> GetReferences(string idname)
 		{
 			if (idToXMLDocument.ContainsKey(idname))
 				return idToXMLDocument[idname].GetElement(idname).CollectReferences();
@@ -177,26 +177,26 @@ using System.IO;
 		/// Deletes the given object element and saves its file.
 		/// </summary>
 		/// <param name="id">The id to delete</param>
-		internal void RemoveValue(string id)
+		internal void RemoveObject(string id)
 		{
 			// The id leaves the index and the sets of users, so later lookups no longer find it.
 			idToXMLDocument[id].Remove(id);
 			idToXMLDocument[id].Save();
 			idToXMLDocument.Remove(id);
-			foreach (HashSet<string> users in objNameToUniqueNameUsageOfNames.Values)
+			foreach (HashSet<string> users in idToUsers.Values)
 				users.Remove(id);
 		}
 		
 		/// <summary>
 		/// Gets the ids of all objects whose class name equals the given name.
 		/// </summary>
-		/// <param name="name">The class name to search for</param>
+		/// <param name="className">The class name to search for</param>
 		/// <returns>The matching ids</returns>
-		internal IEnumerable<string> FindMatchingNames(string name)
+		internal IEnumerable<string> FindIdsOfClass(string className)
 		{
 			// An object without a class is compared as an empty string, so the comparison never hits
 			// null.
-			return GetNames().Where(id => (GetNode(id).GetTypeName() ?? "") == name);
+			return GetNames().Where(id => (GetNode(id).GetTypeName() ?? "") == className);
 		}
 		
 		/// <summary>

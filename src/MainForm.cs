@@ -330,7 +330,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 				foreach (var user in spring.GetUsers (name))
 					this.bean_ids.Items.Add (user);
 				this.propTypes.Items.Clear();
-				foreach (var value in spring.GetValues (name))
+				foreach (var value in spring.GetReferences (name))
 					this.propTypes.Items.Add (value);
 				LoadBean (name);
 				RememberSelection ();
@@ -351,7 +351,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			{
 				var value = (string)this.propTypes.SelectedItem;
 				this.ref_names.Items.Clear();
-				foreach (var refName in spring.GetValues (value))
+				foreach (var refName in spring.GetReferences (value))
 					this.ref_names.Items.Add (refName);
 				RememberSelection ();
 			}
@@ -691,7 +691,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			UpdateBeanText ();
 			UpdateListButtons ();
 			this.listStringComboBox.Items.Clear();
-			this.listStringComboBox.Items.AddRange (spring.FindMatchingNames (listBeanComboBox.Text.Trim ()).ToArray());
+			this.listStringComboBox.Items.AddRange (spring.FindIdsOfClass (listBeanComboBox.Text.Trim ()).ToArray());
 		};
 		// 
 		// listRemoveButton
@@ -878,7 +878,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 		this.removeButton.Click += delegate(object sender, EventArgs e) {
 			var msg = "Do you really want to remove '" + currentName + "'?";
 			if (MessageBox.Show (msg, "Spring XML Designer", MessageBoxButtons.YesNo) == DialogResult.Yes) {
-				spring.RemoveValue (currentName);
+				spring.RemoveObject (currentName);
 				LoadContexts ();
 				LoadBean (null);
 			}
@@ -1020,8 +1020,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 		foreach (var name in spring.GetNames ())
 			this.file_names.Items.Add (name);
 
-		// The distinct values are sorted once and shared by both class combo boxes.
-		var classNames = spring.GetDistinctValues ().OrderBy (n => n).ToArray ();
+		// The distinct class names are sorted once and shared by both class combo boxes.
+		var classNames = spring.GetDistinctClassNames ().OrderBy (n => n).ToArray ();
 
 		this.classNameComboBox.Items.Clear ();
 		this.classNameComboBox.Items.AddRange (classNames);
@@ -1104,7 +1104,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			this.beanId.Text = this.fileName.Text = string.Empty;
 		} else {
 			this.currentName = this.beanId.Text = name;
-			this.fileName.Text = spring.GetFileKey (name);
+			this.fileName.Text = spring.GetFileName (name);
 		}
 
 		EnableSave (false);
@@ -1420,7 +1420,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 		// save, this click ends there.
 		if (ConfirmSave ())
 			return;
-		var dialog = new FileNameDialog (spring.GetKeys ());
+		var dialog = new FileNameDialog (spring.GetFileNames ());
 		if (currentName != null)
 			dialog.SetSelectedName (spring.GetFile (currentName).GetFileName ());
 		if (dialog.ShowDialog () == DialogResult.OK) {

@@ -88,7 +88,7 @@ internal sealed class XmlFileStore
 	/// Gets an IEnumerable of strings that denotes the class names of the nodes
 	/// contained in this instance that have a class.
 	/// </summary>
-	internal IEnumerable<string> GetNamedContents()
+	internal IEnumerable<string> GetClassNames()
 	{
 		// Find all nodes that have a class, return those class names.
 		return elements.Values.Where(el => el.GetTypeName() != null).Select(el => el.GetTypeName());

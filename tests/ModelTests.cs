@@ -57,32 +57,32 @@ public class FileIndexTests
 	}
 
 	[Fact]
-	public void UsersAndValuesAreMappedBothWays()
+	public void UsersAndReferencesAreMappedBothWays()
 	{
 		var index = Index();
 		Assert.Equal(new[] { "a" }, index.GetUsers("b"));
 		Assert.Equal(new[] { "d" }, index.GetUsers("a"));
-		Assert.Equal(new[] { "c", "d" }, index.GetValues("b"));
+		Assert.Equal(new[] { "c", "d" }, index.GetReferences("b"));
 		Assert.Empty(index.GetUsers("unknown"));
-		Assert.Empty(index.GetValues("unknown"));
+		Assert.Empty(index.GetReferences("unknown"));
 	}
 
 	[Fact]
 	public void ClassesOfferedAndBeansOfAClassComeFromTheClassAttribute()
 	{
 		var index = Index();
-		Assert.Equal(new[] { "A.Type", "B.Type" }, index.GetDistinctValues().OrderBy(n => n));
-		Assert.Equal(new[] { "b", "c", "d" }, index.FindMatchingNames("B.Type").OrderBy(n => n));
+		Assert.Equal(new[] { "A.Type", "B.Type" }, index.GetDistinctClassNames().OrderBy(n => n));
+		Assert.Equal(new[] { "b", "c", "d" }, index.FindIdsOfClass("B.Type").OrderBy(n => n));
 	}
 
 	[Fact]
 	public void ARemovedBeanLeavesTheIndex()
 	{
 		var index = Index();
-		index.RemoveValue("b");
+		index.RemoveObject("b");
 		Assert.Equal(new[] { "a", "c", "d" }, index.GetNames().OrderBy(n => n));
-		Assert.Equal(new[] { "c", "d" }, index.FindMatchingNames("B.Type").OrderBy(n => n));
-		Assert.Empty(index.GetValues("b"));
+		Assert.Equal(new[] { "c", "d" }, index.FindIdsOfClass("B.Type").OrderBy(n => n));
+		Assert.Empty(index.GetReferences("b"));
 		Assert.Empty(index.GetUsers("c"));
 	}
 

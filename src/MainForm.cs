@@ -20,7 +20,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 	private System.Windows.Forms.Label s2;
 	private System.Windows.Forms.Label s3;
 	private System.Windows.Forms.ListBox context_names;
-	private System.Windows.Forms.ListBox file_names;
+	private System.Windows.Forms.ListBox bean_names;
 	private System.Windows.Forms.ListBox bean_ids;
 	private System.Windows.Forms.SplitContainer splitContainer1;
 	private System.Windows.Forms.TextBox beanText;
@@ -62,7 +62,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 	private System.Windows.Forms.ComboBox listStringComboBox;
 	private System.Windows.Forms.Label label4;
 	private System.Windows.Forms.CheckBox lazyInitCheckBox;
-	private System.Windows.Forms.ListBox propTypes;
+	private System.Windows.Forms.ListBox ref_ids;
 	private System.Windows.Forms.ListBox ref_names;
 	private System.Windows.Forms.Label s4;
 	private System.Windows.Forms.Label s0;
@@ -116,8 +116,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 		this.s2 = new System.Windows.Forms.Label();
 		this.s3 = new System.Windows.Forms.Label();
 		this.bean_ids = new System.Windows.Forms.ListBox();
-		this.file_names = new System.Windows.Forms.ListBox();
-		this.propTypes = new System.Windows.Forms.ListBox ();
+		this.bean_names = new System.Windows.Forms.ListBox();
+		this.ref_ids = new System.Windows.Forms.ListBox ();
 		this.ref_names = new System.Windows.Forms.ListBox();
 		this.s4 = new System.Windows.Forms.Label();
 		this.s0 = new System.Windows.Forms.Label();
@@ -238,8 +238,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 		this.tableLayoutPanel1.Controls.Add(this.s2, 2, 0);
 		this.tableLayoutPanel1.Controls.Add(this.s3, 3, 0);
 		this.tableLayoutPanel1.Controls.Add(this.bean_ids, 1, 1);
-		this.tableLayoutPanel1.Controls.Add(this.file_names, 2, 1);
-		this.tableLayoutPanel1.Controls.Add(this.propTypes, 3, 1);
+		this.tableLayoutPanel1.Controls.Add(this.bean_names, 2, 1);
+		this.tableLayoutPanel1.Controls.Add(this.ref_ids, 3, 1);
 		this.tableLayoutPanel1.Controls.Add(this.ref_names, 4, 1);
 		this.tableLayoutPanel1.Controls.Add(this.s4, 4, 0);
 		this.tableLayoutPanel1.Controls.Add(this.s0, 0, 0);
@@ -314,49 +314,49 @@ public sealed class MainForm : System.Windows.Forms.Form
 		};
 		this.bean_ids.DoubleClick += new System.EventHandler(this.BeanIds_DoubleClick);
 		// 
-		// file_names
+		// bean_names
 		// 
-		this.file_names.Dock = System.Windows.Forms.DockStyle.Fill;
-		this.file_names.FormattingEnabled = true;
-		this.file_names.Location = new System.Drawing.Point(350, 17);
-		this.file_names.Name = "file_names";
-		this.file_names.Size = new System.Drawing.Size(264, 290);
-		this.file_names.Sorted = true;
-		this.file_names.TabIndex = 4;
-		this.file_names.SelectedIndexChanged += delegate(object sender, EventArgs e) {
-			if (this.file_names.SelectedItem != null && !ConfirmSave ()) {
-				var name = (string)this.file_names.SelectedItem;
+		this.bean_names.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.bean_names.FormattingEnabled = true;
+		this.bean_names.Location = new System.Drawing.Point(350, 17);
+		this.bean_names.Name = "bean_names";
+		this.bean_names.Size = new System.Drawing.Size(264, 290);
+		this.bean_names.Sorted = true;
+		this.bean_names.TabIndex = 4;
+		this.bean_names.SelectedIndexChanged += delegate(object sender, EventArgs e) {
+			if (this.bean_names.SelectedItem != null && !ConfirmSave ()) {
+				var name = (string)this.bean_names.SelectedItem;
 				this.bean_ids.Items.Clear();
 				foreach (var user in spring.GetUsers (name))
 					this.bean_ids.Items.Add (user);
-				this.propTypes.Items.Clear();
+				this.ref_ids.Items.Clear();
 				foreach (var value in spring.GetReferences (name))
-					this.propTypes.Items.Add (value);
+					this.ref_ids.Items.Add (value);
 				LoadBean (name);
 				RememberSelection ();
 				RestoreSelection ();
 			}
 		};
 		// 
-		// propTypes
+		// ref_ids
 		// 
-		this.propTypes.Dock = System.Windows.Forms.DockStyle.Fill;
-		this.propTypes.FormattingEnabled = true;
-		this.propTypes.Location = new System.Drawing.Point (620, 17);
-		this.propTypes.Name = "propTypes";
-		this.propTypes.Size = new System.Drawing.Size (206, 290);
-		this.propTypes.TabIndex = 5;
-		this.propTypes.SelectedIndexChanged += delegate(object sender, EventArgs e) {
-			if (this.propTypes.SelectedItem != null)
+		this.ref_ids.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.ref_ids.FormattingEnabled = true;
+		this.ref_ids.Location = new System.Drawing.Point (620, 17);
+		this.ref_ids.Name = "ref_ids";
+		this.ref_ids.Size = new System.Drawing.Size (206, 290);
+		this.ref_ids.TabIndex = 5;
+		this.ref_ids.SelectedIndexChanged += delegate(object sender, EventArgs e) {
+			if (this.ref_ids.SelectedItem != null)
 			{
-				var value = (string)this.propTypes.SelectedItem;
+				var value = (string)this.ref_ids.SelectedItem;
 				this.ref_names.Items.Clear();
 				foreach (var refName in spring.GetReferences (value))
 					this.ref_names.Items.Add (refName);
 				RememberSelection ();
 			}
 		};
-		this.propTypes.DoubleClick += new System.EventHandler(this.PropTypes_DoubleClick);
+		this.ref_ids.DoubleClick += new System.EventHandler(this.RefIds_DoubleClick);
 		// 
 		// ref_names
 		// 
@@ -368,7 +368,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 		this.ref_names.TabIndex = 7;
 		this.ref_names.DoubleClick += delegate(object sender, EventArgs e) {
 			if (this.ref_names.SelectedItem != null)
-				this.file_names.SelectedItem = this.ref_names.SelectedItem;
+				this.bean_names.SelectedItem = this.ref_names.SelectedItem;
 		};
 		// 
 		// s4
@@ -1002,7 +1002,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 	{
 		this.directory = this.xmlDirectory.Text;
 		using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("SOFTWARE\\SpringXmlDesigner"))
-			key.SetValue("SourceDirectory", (object)this.directory);
+			key.SetValue("SourceDirectory", this.directory);
 		LoadContexts();
 	}
 
@@ -1012,13 +1012,13 @@ public sealed class MainForm : System.Windows.Forms.Form
 		// saved before.
 		spring = new FileIndex (new DirectoryFileIndex (this.directory));
 
-		this.file_names.Items.Clear ();
+		this.bean_names.Items.Clear ();
 		this.bean_ids.Items.Clear ();
-		this.propTypes.Items.Clear ();
+		this.ref_ids.Items.Clear ();
 		this.ref_names.Items.Clear ();
 		this.context_names.Items.Clear ();
 		foreach (var name in spring.GetNames ())
-			this.file_names.Items.Add (name);
+			this.bean_names.Items.Add (name);
 
 		// The distinct class names are sorted once and shared by both class combo boxes.
 		var classNames = spring.GetDistinctClassNames ().OrderBy (n => n).ToArray ();
@@ -1036,18 +1036,18 @@ public sealed class MainForm : System.Windows.Forms.Form
 	void RestoreSelection ()
 	{
 		this.restoringSelection = true;
-		if (this.selectedName != null && this.file_names.Items.Contains (this.selectedName))
+		if (this.selectedName != null && this.bean_names.Items.Contains (this.selectedName))
 		{
-			this.file_names.SelectedItem = this.selectedName;
-			if (this.selectedRef != null && this.propTypes.Items.Contains (this.selectedRef))
-				this.propTypes.SelectedItem = this.selectedRef;
+			this.bean_names.SelectedItem = this.selectedName;
+			if (this.selectedRef != null && this.ref_ids.Items.Contains (this.selectedRef))
+				this.ref_ids.SelectedItem = this.selectedRef;
 			else
 				this.ref_names.Items.Clear ();
 			if (this.selectedUser != null && this.bean_ids.Items.Contains (this.selectedUser))
 				this.bean_ids.SelectedItem = this.selectedUser;
 			else
 				this.context_names.Items.Clear ();
-		} else if (this.currentName != null && !this.file_names.Items.Contains (this.currentName)) {
+		} else if (this.currentName != null && !this.bean_names.Items.Contains (this.currentName)) {
 			// The edited bean is no longer indexed under its name, so the editor lets it go.
 			LoadBean (null);
 		}
@@ -1058,14 +1058,14 @@ public sealed class MainForm : System.Windows.Forms.Form
 	{
 		// Selection changes made while RestoreSelection runs must not overwrite the remembered
 		// selection being restored.
-		if (this.restoringSelection || this.file_names.SelectedItem == null)
+		if (this.restoringSelection || this.bean_names.SelectedItem == null)
 			return;
 		// The user and ref are cleared first, so a list with no selection is remembered as null
 		// rather than keeping an old value.
 		this.selectedUser = this.selectedRef = null;
-		this.selectedName = (string)this.file_names.SelectedItem;
+		this.selectedName = (string)this.bean_names.SelectedItem;
 		this.selectedUser = (string)this.bean_ids.SelectedItem;
-		this.selectedRef = (string)this.propTypes.SelectedItem;
+		this.selectedRef = (string)this.ref_ids.SelectedItem;
 	}
 
 	bool ConfirmSave ()
@@ -1082,19 +1082,19 @@ public sealed class MainForm : System.Windows.Forms.Form
 	void ContextName_DoubleClick(object sender, EventArgs e)
 	{
 		if (this.context_names.SelectedItem != null)
-			this.file_names.SelectedItem = this.context_names.SelectedItem;
+			this.bean_names.SelectedItem = this.context_names.SelectedItem;
 	}
 
 	void BeanIds_DoubleClick(object sender, EventArgs e)
 	{
 		if (this.bean_ids.SelectedItem != null)
-			this.file_names.SelectedItem = this.bean_ids.SelectedItem;
+			this.bean_names.SelectedItem = this.bean_ids.SelectedItem;
 	}
 
-	void PropTypes_DoubleClick(object sender, EventArgs e)
+	void RefIds_DoubleClick(object sender, EventArgs e)
 	{
-		if (this.propTypes.SelectedItem != null)
-			this.file_names.SelectedItem = this.propTypes.SelectedItem;
+		if (this.ref_ids.SelectedItem != null)
+			this.bean_names.SelectedItem = this.ref_ids.SelectedItem;
 	}
 
 	void LoadBean (string name)
@@ -1352,8 +1352,8 @@ public sealed class MainForm : System.Windows.Forms.Form
 					new XAttribute ("name", nameText.Text.Trim ()),
 					new XAttribute ("ref", valueComboBox.Text.Trim ()));
 			} else if (propsTabControl.SelectedTab == listPage) {
-				var bean = new XElement (ns.GetName ("list"), new XAttribute ("value-type", listBeanComboBox.Text.Trim ()));
-				saveTo = new XElement (ns.GetName ("property"), new XAttribute ("name", nameText.Text.Trim ()), bean);
+				var listElement = new XElement (ns.GetName ("list"), new XAttribute ("value-type", listBeanComboBox.Text.Trim ()));
+				saveTo = new XElement (ns.GetName ("property"), new XAttribute ("name", nameText.Text.Trim ()), listElement);
 				// The edited list entry is written back into the list before the ref elements are
 				// generated, so the typed text is included.
 				if (this.list.SelectedItem != null) {
@@ -1361,22 +1361,22 @@ public sealed class MainForm : System.Windows.Forms.Form
 					list.Items [selected] = listStringComboBox.Text.Trim ();
 				}
 				foreach (object s in list.Items)
-					bean.Add (new XElement (ns.GetName ("ref"), new XAttribute ("bean", (string)s)));
+					listElement.Add (new XElement (ns.GetName ("ref"), new XAttribute ("bean", (string)s)));
 			}
 			if (saveTo != null) {
 				this.propsListView.BeginUpdate ();
 				// The row is replaced in place at the same index and re-selected. BeginUpdate and
 				// EndUpdate avoid redrawing the row twice.
-				int selected2 = this.propsListView.SelectedItems[0].Index;
+				int selected = this.propsListView.SelectedItems[0].Index;
 				var item = Make_ListViewItem (ObjectNode.FromElement (saveTo));
 				item.Selected = true;
-				this.propsListView.Items [selected2] = item;
+				this.propsListView.Items [selected] = item;
 				this.propsListView.EndUpdate ();
 			}
 		}
 
-		foreach (ListViewItem item2 in propsListView.Items) {
-			var be = (ObjectNode)item2.Tag;
+		foreach (ListViewItem item in propsListView.Items) {
+			var be = (ObjectNode)item.Tag;
 			toBeSaved.Add (be.GetElement ());
 		}
 		return ObjectNode.FromElement (toBeSaved);

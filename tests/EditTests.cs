@@ -32,7 +32,7 @@ public class EditTests : IDisposable
 
 	void Select(string bean)
 	{
-		this.Control<ListBox>("file_names").SelectedItem = bean;
+		this.Control<ListBox>("bean_names").SelectedItem = bean;
 	}
 
 	/// <summary>The bean of the given id as the file on disk holds it.</summary>
@@ -46,18 +46,18 @@ public class EditTests : IDisposable
 	{
 		this.Select("b");
 		Assert.Equal(new[] { "a" }, this.Items("bean_ids"));
-		Assert.Equal(new[] { "c", "d" }, this.Items("propTypes"));
+		Assert.Equal(new[] { "c", "d" }, this.Items("ref_ids"));
 		Assert.Equal("b", this.Control<Label>("beanId").Text);
 		Assert.Contains("<ref bean=\"c\" />", this.Control<TextBox>("beanText").Text);
 
 		this.Control<ListBox>("bean_ids").SelectedItem = "a";
 		Assert.Equal(new[] { "d" }, this.Items("context_names"));
-		this.Control<ListBox>("propTypes").SelectedItem = "d";
+		this.Control<ListBox>("ref_ids").SelectedItem = "d";
 		Assert.Equal(new[] { "a" }, this.Items("ref_names"));
 
 		this.Control<ListBox>("ref_names").SelectedItem = "a";
 		Fixture.Raise(this.Control<ListBox>("ref_names"), "OnDoubleClick");
-		Assert.Equal("a", this.Control<ListBox>("file_names").SelectedItem);
+		Assert.Equal("a", this.Control<ListBox>("bean_names").SelectedItem);
 		Assert.Equal("a", this.Control<Label>("beanId").Text);
 	}
 
@@ -262,7 +262,7 @@ public class EditTests : IDisposable
 		Fixture.Answer("Yes");
 		this.Control<Button>("removeButton").PerformClick();
 		Assert.Null(this.Stored("c"));
-		Assert.Equal(new[] { "a", "b", "d" }, this.Items("file_names"));
+		Assert.Equal(new[] { "a", "b", "d" }, this.Items("bean_names"));
 		Assert.False(this.Control<CheckBox>("isAbstractCheckBox").Enabled);
 	}
 
@@ -280,7 +280,7 @@ public class EditTests : IDisposable
 		Assert.Equal(new[] { Fixture.BeanFile }, offered);
 		var added = XElement.Load(Path.Combine(this.directory, Fixture.BeanFile)).Elements().Last();
 		Assert.StartsWith("!anonymousobject", (string)added.Attribute("id"));
-		Assert.Equal((string)added.Attribute("id"), this.Control<ListBox>("file_names").SelectedItem);
+		Assert.Equal((string)added.Attribute("id"), this.Control<ListBox>("bean_names").SelectedItem);
 	}
 
 	[Fact]

@@ -32,7 +32,7 @@ public class StartTests
 						closed = true;
 						return;
 					}
-					var names = Fixture.Get<ListBox>(form, "file_names").Items.Cast<string>().ToArray();
+					var names = Fixture.Get<ListBox>(form, "bean_names").Items.Cast<string>().ToArray();
 					if (names.Length == 0 || !Fixture.Reported(Fixture.Get<UpdateChecker>(form, "updateChecker")))
 						return;
 					beans = names;
@@ -94,7 +94,7 @@ public class DirectoryTests
 
 			Assert.Equal(other, Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\SpringXmlDesigner").GetValue("SourceDirectory"));
 			// Only the file named by the pattern is indexed; a bean without the key attribute gets a generated name.
-			Assert.Equal(new[] { "!anonymousobject0anonymous!", "x" }, Fixture.Get<ListBox>(form, "file_names").Items.Cast<string>().ToArray());
+			Assert.Equal(new[] { "!anonymousobject0anonymous!", "x" }, Fixture.Get<ListBox>(form, "bean_names").Items.Cast<string>().ToArray());
 		}
 	}
 }

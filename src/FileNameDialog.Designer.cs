@@ -11,7 +11,7 @@ partial class FileNameDialog
 	ComboBox comboBoxFilePath;
 	Button buttonOK;
 	Button buttonCancel;
-	CheckBox checkBoxBackup;
+	CheckBox checkBoxCreate;
 
 	protected override void Dispose(bool disposing)
 	{
@@ -28,7 +28,7 @@ partial class FileNameDialog
 		this.comboBoxFilePath = new ComboBox();
 		this.buttonOK = new Button();
 		this.buttonCancel = new Button();
-		this.checkBoxBackup = new CheckBox();
+		this.checkBoxCreate = new CheckBox();
 		this.SuspendLayout();
 		// 
 		// labelFilePath
@@ -61,7 +61,7 @@ partial class FileNameDialog
 		this.buttonOK.TabIndex = 2;
 		this.buttonOK.Text = "OK";
 		this.buttonOK.UseVisualStyleBackColor = true;
-		this.buttonOK.Click += new System.EventHandler(this.buttonOKCancel_Click);
+		this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 		// 
 		// buttonCancel
 		// 
@@ -75,18 +75,18 @@ partial class FileNameDialog
 		this.buttonCancel.UseVisualStyleBackColor = true;
 		this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
 		// 
-		// checkBoxBackup
+		// checkBoxCreate
 		// 
-		this.checkBoxBackup.CheckAlign = System.Drawing.ContentAlignment.TopLeft;
-		this.checkBoxBackup.Location = new System.Drawing.Point(12, 58);
-		this.checkBoxBackup.Name = "checkBoxBackup";
-		this.checkBoxBackup.Size = new System.Drawing.Size(268, 32);
-		this.checkBoxBackup.TabIndex = 4;
-		this.checkBoxBackup.Text = "\"<VERSION-STRING>\" を新規に作成します";
-		this.checkBoxBackup.TextAlign = System.Drawing.ContentAlignment.TopLeft;
-		this.checkBoxBackup.UseVisualStyleBackColor = true;
-		this.checkBoxBackup.Visible = false;
-		this.checkBoxBackup.CheckedChanged += new System.EventHandler(this.checkBoxBackup_CheckedChanged);
+		this.checkBoxCreate.CheckAlign = System.Drawing.ContentAlignment.TopLeft;
+		this.checkBoxCreate.Location = new System.Drawing.Point(12, 58);
+		this.checkBoxCreate.Name = "checkBoxCreate";
+		this.checkBoxCreate.Size = new System.Drawing.Size(268, 32);
+		this.checkBoxCreate.TabIndex = 4;
+		this.checkBoxCreate.Text = "\"<VERSION-STRING>\" を新規に作成します";
+		this.checkBoxCreate.TextAlign = System.Drawing.ContentAlignment.TopLeft;
+		this.checkBoxCreate.UseVisualStyleBackColor = true;
+		this.checkBoxCreate.Visible = false;
+		this.checkBoxCreate.CheckedChanged += new System.EventHandler(this.checkBoxCreate_CheckedChanged);
 		// 
 		// FileNameDialog
 		// 
@@ -96,7 +96,7 @@ partial class FileNameDialog
 		this.CancelButton = this.buttonCancel;
 		this.ClientSize = new System.Drawing.Size(292, 131);
 		this.ControlBox = false;
-		this.Controls.Add(this.checkBoxBackup);
+		this.Controls.Add(this.checkBoxCreate);
 		this.Controls.Add(this.buttonCancel);
 		this.Controls.Add(this.buttonOK);
 		this.Controls.Add(this.comboBoxFilePath);

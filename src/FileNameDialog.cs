@@ -7,10 +7,10 @@ using System.Collections.Generic;
 public sealed partial class FileNameDialog : Form
 {
 
-	string lastCheckBoxText;
+	string originalCheckBoxText;
 	IEnumerable<string> paths;
 	string selectedPath;
-	bool shouldReplace;
+	bool shouldCreate;
 
 	#region Constructors
 
@@ -22,7 +22,7 @@ public sealed partial class FileNameDialog : Form
 
 		this.InitializeComponent();
 
-		this.lastCheckBoxText = this.checkBoxBackup.Text;
+		this.originalCheckBoxText = this.checkBoxCreate.Text;
 	}
 
 	#endregion
@@ -37,11 +37,11 @@ public sealed partial class FileNameDialog : Form
 		this.paths = value;
 	}
 
-	void buttonOKCancel_Click(object sender, EventArgs e)
+	void buttonOK_Click(object sender, EventArgs e)
 	{
 		// The checkbox counts only when it is visible, which means the name is not among the
 		// existing ones.
-		this.SetShouldReplace(this.checkBoxBackup.Visible ? this.checkBoxBackup.Checked : false);
+		this.SetShouldCreate(this.checkBoxCreate.Visible ? this.checkBoxCreate.Checked : false);
 
 		this.DialogResult = DialogResult.OK;
 		this.Close();
@@ -53,11 +53,11 @@ public sealed partial class FileNameDialog : Form
 		this.Close();
 	}
 
-	void checkBoxBackup_CheckedChanged(object sender, EventArgs e)
+	void checkBoxCreate_CheckedChanged(object sender, EventArgs e)
 	{
 		// OK needs a non-empty name and, for a new name, the create confirmation ticked.
 		var path = this.GetSelectedName() ?? string.Empty;
-		this.buttonOK.Enabled = path.Length > 0 && (!this.checkBoxBackup.Visible || this.checkBoxBackup.Checked);
+		this.buttonOK.Enabled = path.Length > 0 && (!this.checkBoxCreate.Visible || this.checkBoxCreate.Checked);
 	}
 
 	void FileNameDialog_Load(object sender, EventArgs e)
@@ -80,14 +80,14 @@ public sealed partial class FileNameDialog : Form
 		this.selectedPath = value;
 	}
 
-	internal bool ShouldReplace()
+	internal bool ShouldCreate()
 	{
-		return this.shouldReplace;
+		return this.shouldCreate;
 	}
 
-	void SetShouldReplace(bool value)
+	void SetShouldCreate(bool value)
 	{
-		this.shouldReplace = value;
+		this.shouldCreate = value;
 	}
 
 	void comboBoxFilePath_TextChanged(object sender, EventArgs e)
@@ -106,17 +106,17 @@ public sealed partial class FileNameDialog : Form
 			this.SetSelectedName(null);
 		}
 
-		this.checkBoxBackup.Visible
+		this.checkBoxCreate.Visible
 			= path.Length > 0
 			&& this.GetExistingNames().Where(p => string.Compare(p.Trim(), path, true) == 0).Count() == 0;
 
 		// Any edit clears the confirmation so it must be ticked again for the new name.
-		this.checkBoxBackup.Checked = false;
+		this.checkBoxCreate.Checked = false;
 		// Fills the placeholder from the original checkbox text kept at construction, since the
 		// current text has already been replaced.
-		this.checkBoxBackup.Text = this.lastCheckBoxText.Replace("<VERSION-STRING>", path);
+		this.checkBoxCreate.Text = this.originalCheckBoxText.Replace("<VERSION-STRING>", path);
 
-		this.buttonOK.Enabled = (path.Length > 0 && !this.checkBoxBackup.Visible);
+		this.buttonOK.Enabled = (path.Length > 0 && !this.checkBoxCreate.Visible);
 	}
 
 }

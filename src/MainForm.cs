@@ -1429,10 +1429,10 @@ public sealed class MainForm : System.Windows.Forms.Form
 			// selects it.
 			selectedName = FileIndex.CreateUniqueName ();
 			var bean = new XElement (ns.GetName ("bean"), new XAttribute ("id", selectedName));
-			// Replacing writes a new document containing only the new bean, under the chosen file
+			// A new file gets a new document containing only the new bean, under the chosen file
 			// name in the current directory. Otherwise the bean is inserted into the existing
 			// file.
-			if (dialog.ShouldReplace ()) {
+			if (dialog.ShouldCreate ()) {
 				var document = new XDocument (new XElement (ns.GetName ("beans"), bean));
 				document.Save (Path.Combine (directory, dialog.GetSelectedName ()));
 			} else {

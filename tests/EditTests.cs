@@ -292,7 +292,7 @@ public class EditTests : IDisposable
 			emptyDisabled = !ok.Enabled;
 			Fixture.Get<ComboBox>(dialog, "comboBoxFilePath").Text = "fresh.txt";
 			untickedDisabled = !ok.Enabled;
-			Fixture.Get<CheckBox>(dialog, "checkBoxBackup").Checked = true;
+			Fixture.Get<CheckBox>(dialog, "checkBoxCreate").Checked = true;
 			ok.PerformClick();
 		});
 		this.Control<Button>("addButton").PerformClick();

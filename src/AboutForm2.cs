@@ -13,7 +13,7 @@ public sealed class AboutForm2 : Form
 	private System.Windows.Forms.LinkLabel linkSite;
 	private System.Windows.Forms.Label lblAppVersion;
 	private System.Windows.Forms.Button btnCancel;
-	private System.Windows.Forms.Button btnStartContacts;
+	private System.Windows.Forms.Button btnDownload;
 	private string appVersion;
 	private string productName;
 	
@@ -32,7 +32,7 @@ public sealed class AboutForm2 : Form
 		// Check if a title was given.
 		if (title != null) {
 			// When a title is given, the form has no close button and no control box. That leaves
-			// btnStartContacts as the only way to close it.
+			// btnDownload as the only way to close it.
 			this.btnCancel.Visible = false;
 			this.Text = title;
 		}
@@ -128,7 +128,7 @@ public sealed class AboutForm2 : Form
 		this.linkSite = new System.Windows.Forms.LinkLabel();
 		this.lblAppVersion = new System.Windows.Forms.Label();
 		this.btnCancel = new System.Windows.Forms.Button();
-		this.btnStartContacts = new System.Windows.Forms.Button();
+		this.btnDownload = new System.Windows.Forms.Button();
 		this.SuspendLayout();
 		// 
 		// lblAppName
@@ -178,29 +178,29 @@ public sealed class AboutForm2 : Form
 		this.btnCancel.UseVisualStyleBackColor = true;
 		this.btnCancel.Click += new System.EventHandler(this.OnCancelBtnClick);
 		// 
-		// btnStartContacts
+		// btnDownload
 		// 
-		this.btnStartContacts.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-		this.btnStartContacts.Location = new System.Drawing.Point(194, 93);
-		this.btnStartContacts.Name = StringDecoder.DecodeString(-1075908776);
-		this.btnStartContacts.Size = new System.Drawing.Size(107, 23);
-		this.btnStartContacts.TabIndex = 4;
-		this.btnStartContacts.Text = StringDecoder.DecodeString(-1075908788);
-		this.btnStartContacts.UseVisualStyleBackColor = true;
-		this.btnStartContacts.Click += new System.EventHandler((sender, e) => {
+		this.btnDownload.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+		this.btnDownload.Location = new System.Drawing.Point(194, 93);
+		this.btnDownload.Name = StringDecoder.DecodeString(-1075908776);
+		this.btnDownload.Size = new System.Drawing.Size(107, 23);
+		this.btnDownload.TabIndex = 4;
+		this.btnDownload.Text = StringDecoder.DecodeString(-1075908788);
+		this.btnDownload.UseVisualStyleBackColor = true;
+		this.btnDownload.Click += new System.EventHandler((sender, e) => {
 			this.LinkSiteOpen();
 			this.Close();
 		});
 		// 
 		// AboutForm2
 		// 
-		this.AcceptButton = this.btnStartContacts;
+		this.AcceptButton = this.btnDownload;
 		this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 		this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		this.CancelButton = this.btnCancel;
 		this.ClientSize = new System.Drawing.Size(311, 126);
 		this.ControlBox = false;
-		this.Controls.Add(this.btnStartContacts);
+		this.Controls.Add(this.btnDownload);
 		this.Controls.Add(this.btnCancel);
 		this.Controls.Add(this.lblAppVersion);
 		this.Controls.Add(this.linkSite);

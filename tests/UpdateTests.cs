@@ -62,7 +62,7 @@ public class UpdateTests : IDisposable
 			link = Fixture.Get<LinkLabel>(dialog, "linkSite").Text;
 			name = Fixture.Get<Label>(dialog, "lblAppName").Text;
 			canCancel = Fixture.Get<Button>(dialog, "btnCancel").Visible;
-			Fixture.Get<Button>(dialog, "btnStartContacts").PerformClick();
+			Fixture.Get<Button>(dialog, "btnDownload").PerformClick();
 		});
 		using (var form = Fixture.Open(this.directory)) {
 			Assert.Equal("http://www.sample-works.example/setup", link);

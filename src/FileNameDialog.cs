@@ -17,7 +17,7 @@ public sealed partial class FileNameDialog : Form
 	public FileNameDialog(IEnumerable<string> paths)
 		: base()
 	{
-		if (paths == null) { throw new ArgumentNullException(resources._21820_paths_null); }
+		if (paths == null) { throw new ArgumentNullException(ParameterNames.Paths); }
 		this.SetExistingNames(paths);
 
 		this.InitializeComponent();

@@ -11,7 +11,7 @@ sealed class UpdateChecker
 	Action<UpdateChecker> StateChanged;
 	TrialState state;
 	string remoteVersion;
-	string remoteMessage;
+	string updateUrl;
 
 	public UpdateChecker(string target)
 		: this(null, target)
@@ -24,7 +24,7 @@ sealed class UpdateChecker
 		// A blank or whitespace-only address is rejected the same way as null.
 		if (target == null || target.Trim().Length == 0)
 		{
-			throw new ArgumentNullException(resources._22124_remoteAddress_null);
+			throw new ArgumentNullException(ParameterNames.RemoteAddress);
 		}
 		this.remoteTargetUri = target;
 
@@ -35,7 +35,7 @@ sealed class UpdateChecker
 
 		if (version.Trim().Length == 0)
 		{
-			throw new ArgumentNullException(resources._22123_currentVersion_null);
+			throw new ArgumentNullException(ParameterNames.CurrentVersion);
 		}
 
 		this.localVersionText = version;
@@ -148,12 +148,12 @@ sealed class UpdateChecker
 
 	public string GetUpdateUrl()
 	{
-		return this.remoteMessage;
+		return this.updateUrl;
 	}
 
 	void SetUpdateUrl(string value)
 	{
-		this.remoteMessage = value;
+		this.updateUrl = value;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]

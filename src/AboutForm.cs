@@ -66,7 +66,7 @@ public sealed partial class AboutForm : Form
 		// pictureBoxLogo
 		// 
 		this.pictureBoxLogo.BorderStyle = BorderStyle.FixedSingle;
-		this.pictureBoxLogo.Image = ResourceAccessor.GetTertiaryBitmap();
+		this.pictureBoxLogo.Image = ResourceAccessor.GetLogoBitmap();
 		this.pictureBoxLogo.Location = new System.Drawing.Point(12, 12);
 		this.pictureBoxLogo.Name = "pictureBoxLogo";
 		this.pictureBoxLogo.Size = new System.Drawing.Size(62, 62);
@@ -78,7 +78,7 @@ public sealed partial class AboutForm : Form
 		// 
 		this.pictureBoxMore.Anchor = ((AnchorStyles)(AnchorStyles.Top | AnchorStyles.Right));
 		this.pictureBoxMore.BorderStyle = BorderStyle.FixedSingle;
-		this.pictureBoxMore.Image = ResourceAccessor.GetPrimaryBitmap();
+		this.pictureBoxMore.Image = ResourceAccessor.GetMoreBitmap();
 		this.pictureBoxMore.Location = new System.Drawing.Point(218, 12);
 		this.pictureBoxMore.Name = "pictureBoxMore";
 		this.pictureBoxMore.Size = new System.Drawing.Size(62, 62);

@@ -944,7 +944,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 		// 
 		this.AboutBox.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
 		this.AboutBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-		this.AboutBox.Image = ResourceAccessor.GetSecondaryBitmap();
+		this.AboutBox.Image = ResourceAccessor.GetAboutBoxBitmap();
 		this.AboutBox.Location = new System.Drawing.Point(948, 5);
 		this.AboutBox.Name = "AboutBox";
 		this.AboutBox.Size = new System.Drawing.Size(42, 42);

@@ -5,19 +5,19 @@ using System.Drawing;
 internal static class ResourceAccessor
 {
 	/// <summary>The picture of AboutForm's pictureBoxMore, 62 by 62.</summary>
-	internal static Bitmap GetPrimaryBitmap()
+	internal static Bitmap GetMoreBitmap()
 	{
 		return new Bitmap(62, 62);
 	}
 
 	/// <summary>The picture of MainForm's AboutBox, 42 by 42.</summary>
-	internal static Bitmap GetSecondaryBitmap()
+	internal static Bitmap GetAboutBoxBitmap()
 	{
 		return new Bitmap(42, 42);
 	}
 
 	/// <summary>The picture of AboutForm's pictureBoxLogo, 62 by 62.</summary>
-	internal static Bitmap GetTertiaryBitmap()
+	internal static Bitmap GetLogoBitmap()
 	{
 		return new Bitmap(62, 62);
 	}

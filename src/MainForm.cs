@@ -1422,7 +1422,7 @@ public sealed class MainForm : System.Windows.Forms.Form
 			return;
 		var dialog = new FileNameDialog (spring.GetFileNames ());
 		if (currentName != null)
-			dialog.SetSelectedName (spring.GetFile (currentName).GetFileName ());
+			dialog.SetSelectedName (spring.GetFileName (currentName));
 		if (dialog.ShowDialog () == DialogResult.OK) {
 			XNamespace ns = "http://www.springframework.org/schema/beans";
 			// The new bean gets a generated id. It is stored as the selection so the reload
